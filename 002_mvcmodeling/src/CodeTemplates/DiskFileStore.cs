@@ -1,0 +1,239 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
+using System.Web;
+using System.Web.Hosting;
+using mvcmodeling.Models;
+
+
+namespace mvcmodeling.CodeTemplates
+{
+	internal class DiskFileStore
+	{
+
+		private const string ThumbEnding = "_Thumb";
+
+		public Uploads UploadData;
+		private readonly string _URLFolder;
+		private readonly string _uploadsFolder = HostingEnvironment.MapPath("~/App_Data/Uploads");
+
+		public string Extension
+		{
+			get { return new FileInfo(UploadData.originalname).Extension; }
+		}
+
+		public DiskFileStore(Uploads Up, string path)
+		{
+			UploadData = Up;
+			_uploadsFolder = path;
+		}
+
+		public DiskFileStore(HttpPostedFileBase fileBase, string Get_URLPath)
+		{
+			UploadData = new Uploads();
+			_URLFolder = Get_URLPath;
+			Guid newName = Guid.NewGuid();
+
+			UploadData.originalname = fileBase.FileName;
+			UploadData.mime = fileBase.ContentType;
+			UploadData.size = fileBase.ContentLength;
+			UploadData.created = DateTime.Now;
+
+			UploadData.name = newName + Extension;
+			UploadData.path = Path.Combine(_uploadsFolder, UploadData.name);
+			UploadData.thumbpath = Path.Combine(_uploadsFolder, newName + ThumbEnding + Extension);
+
+			UploadData.name = _URLFolder + newName + Extension;
+			UploadData.thumbnail = _URLFolder + newName + ThumbEnding + Extension;
+
+			// Save Origina File
+			fileBase.SaveAs(UploadData.path);
+
+			//Save Thumb
+			Thumbnail(fileBase, UploadData.thumbpath);
+		}
+
+		public bool Delete()
+		{
+
+			try
+			{
+				if (new FileInfo(UploadData.path).Exists)
+				{
+					File.Delete(UploadData.path);
+					File.Delete(UploadData.thumbpath);
+					return true;
+				}
+				return false;
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		public void Thumbnail(HttpPostedFileBase fileBase, string filename)
+		{
+			Thumbnail(fileBase.InputStream, filename, 200, 200);
+		}
+
+		public void Thumbnail(Stream iStream, string filename, Int32 thumb_width, Int32 thumb_height)
+		{
+			Image source_Image = Image.FromStream(iStream);
+
+			// mantener el aspect ratio
+			int width = source_Image.Width;
+			int height = source_Image.Height;
+
+			int newWidth, newHeight;
+			float ratio = (float) thumb_width/thumb_height;
+			float imageRatio = (float) width/height;
+			if (ratio > imageRatio)
+			{
+				newHeight = thumb_height;
+				newWidth = (int) Math.Floor(imageRatio*thumb_height);
+			}
+			else
+			{
+				newHeight = (int) Math.Floor(thumb_width/imageRatio);
+				newWidth = thumb_width;
+			}
+
+
+			newWidth = newWidth > thumb_width ? thumb_width : newWidth;
+			newHeight = newHeight > thumb_height ? thumb_height : newHeight;
+
+			// Create new image
+			var bmp = new Bitmap(thumb_width, thumb_height);
+			Graphics Graphic = Graphics.FromImage(bmp);
+
+			// Transparence :)
+			Graphic.FillRectangle(new SolidBrush(Color.Transparent), new Rectangle(0, 0, thumb_width, thumb_height));
+
+			Int32 startX = (thumb_width - newWidth)/2;
+			Int32 startY = (thumb_height - newHeight)/2;
+
+			Graphic.InterpolationMode = InterpolationMode.HighQualityBicubic;
+			Graphic.DrawImage(source_Image, startX, startY, newWidth, newHeight);
+
+			bmp.Save(filename, ImageFormat.Png);		}
+
+		public Uploads Rotate()
+		{
+			try
+			{
+				//Rota original img
+				string photoPathNew = UploadData.path.Replace(Extension, "R" + Extension);
+				rotateImage(UploadData.path, photoPathNew);
+				//Guarda info Uploads
+				UploadData.path = photoPathNew;
+				UploadData.name = UploadData.name.Replace(Extension, "R" + Extension);
+
+				//Rota Thumb
+				string thumbPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "R_Thumb" + Extension);
+				rotateImage(UploadData.thumbpath, thumbPathNew);
+				//Guarda info uploads
+				UploadData.thumbpath = thumbPathNew;
+				UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "R_Thumb" + Extension);
+
+				return UploadData;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
+		private static void rotateImage(string file, string newPath)
+		{
+			using (var sourceBitmap = new Bitmap(file))
+			{
+				sourceBitmap.RotateFlip(RotateFlipType.Rotate90FlipNone);
+				sourceBitmap.Save(newPath);
+			}
+
+			File.Delete(file);
+		}
+
+		public Uploads cropImageBoth(Rectangle cropArea)
+		{
+			double widthRatio;
+			double heightRatio;
+			using (var imgThumb = new Bitmap(UploadData.thumbpath))
+			{
+				using (var imgOriginal = new Bitmap(UploadData.path))
+				{
+					widthRatio = imgOriginal.PhysicalDimension.Width / imgThumb.PhysicalDimension.Width;
+					heightRatio = imgOriginal.PhysicalDimension.Height / imgThumb.PhysicalDimension.Height;
+				}
+			}
+
+			var ajusted = new Rectangle { X = (int)(cropArea.X * widthRatio), Y = (int)(cropArea.Y * heightRatio), Width = (int)(cropArea.Width * widthRatio), Height = (int)(cropArea.Height * heightRatio) };
+
+			//Procesa original
+			string photoPathNew = UploadData.path.Replace(Extension, "C" + Extension);
+			cropImage(UploadData.path, photoPathNew, ajusted);
+			UploadData.path = photoPathNew;
+			UploadData.name = UploadData.name.Replace(Extension, "C" + Extension);
+
+			//Procesa Thumb
+			photoPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "C_Thumb" + Extension);
+			cropImage(UploadData.thumbpath, photoPathNew, cropArea);
+			UploadData.thumbpath = photoPathNew;
+			UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "C_Thumb" + Extension);
+
+			return UploadData;
+		}
+
+		private void cropImage(string file, string newPath, Rectangle cropArea)
+		{
+			using (var sourceBitmap = new Bitmap(file))
+			{
+				var croppedBitmap = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat);
+
+				var st = new MemoryStream();
+				croppedBitmap.Save(st, ImageFormat.Png);
+				st.Position = 0;
+				var buffer = new byte[st.Length - 1];
+
+				st.Read(buffer, 0, buffer.Length);
+
+
+				Thumbnail(st, newPath, 150, 150);
+				croppedBitmap.Save(newPath);
+			}
+
+			File.Delete(file);
+		}
+
+
+		public string getPath(string url)
+		{
+			string file = new FileInfo(url).Name;
+			return Path.Combine(_uploadsFolder, file);
+		}
+
+		public string getFile(string path)
+		{
+			var file = new FileInfo(path).Name;
+			return file;
+		}
+
+		public string getImage()
+		{
+			return Path.Combine(_uploadsFolder, UploadData.thumbpath);
+		}
+
+		public string getFullImage()
+		{
+			return Path.Combine(_uploadsFolder, UploadData.path);
+		}
+
+		public string getMime()
+		{
+			return UploadData.mime;
+		}
+	}
+}

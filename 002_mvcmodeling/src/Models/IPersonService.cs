@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using mvcmodeling.Models.Validation;
+
+namespace mvcmodeling.Models
+{
+    /// <summary>
+    /// Service contract for Person. Unlike the repository, its Create, Edit and Delete report their
+    /// outcome as a bool.
+    /// </summary>
+    public interface IPersonService
+    {
+        /// <summary>
+        /// Returns nothing, so any validation outcome has to be read somewhere other than a return
+        /// value.
+        /// </summary>
+        void Validate(Person ToValidate);
+
+        // Basic CRUD operations
+        bool Create(Person p);
+        bool Delete(Person p);
+        bool Edit(Person p);
+        Person Get(int id);
+        Person Get(int id, string includeTable);
+        Person Get(int id, string[] includeTables);
+        IQueryable<Person> List();
+        IQueryable<Person> List(string includeTable);
+        IQueryable<Person> List(string[] includeTables);
+
+        // Additional Extended methods
+        List<object> GetSelectList(string table, string column);
+        IQueryable<String> AutoSuggest(string column, string value);
+        IQueryable<String> AutoSuggest(string column, string value, int count);
+        IQueryable<Person> Search(string column, string value);
+        /// <summary>
+        /// The int? result allows null, so callers must handle there being no item to move to.
+        /// </summary>
+        int? NextItem(string column, int current);
+        int? PrevoiusItem(string column, int current);
+        int? NextItem(string column, string current);
+        int? PrevoiusItem(string column, string current);
+        int? FirstItem(string column);
+        int? LastItem(string column);
+        void PopulateViewDataDropDownLists(IDictionary<string, object> ViewData, Person person);
+    }
+}

@@ -1,0 +1,7 @@
+using System.Web;
+
+public class NameValuePair
+{
+    public int Value;
+    public string Name;
+}
