@@ -5,7 +5,6 @@ using mvcmodeling.Models;
 using mvcmodeling.Models.Validation;
 using System;
 using xVal.ServerSide;
-using MvcContrib.TestHelper;
 using System.Linq;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using mvcmodeling.ViewModels;
 using mvcmodeling.Models;
 using mvcmodeling.Models.Validation;
 using System.Web.Mvc;

@@ -3,7 +3,6 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.Web.Mvc;
 using mvcmodeling.Controllers;
 using mvcmodeling.Models;
-using MvcContrib.TestHelper;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web.Mvc;
 
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using MvcContrib.TestHelper;
 
 using mvcmodeling;
 using mvcmodeling.Controllers;

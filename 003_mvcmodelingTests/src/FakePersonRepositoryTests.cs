@@ -3,7 +3,6 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using mvcmodeling.Models;
 using System;
-using MvcContrib.TestHelper;
 using System.Linq;
 using System.Collections.Generic;
 

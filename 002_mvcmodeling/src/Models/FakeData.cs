@@ -252,4 +252,223 @@ namespace mvcmodeling.Models
             return list;
         }
     }
+
+    /// <summary>
+    /// Friends counterpart of FakeJobRepository, with the same store rules.
+    /// </summary>
+    public class FakeFriendsRepository : IFriendsRepository
+    {
+        private List<Friends> _store;
+
+        public FakeFriendsRepository()
+            : this(10)
+        {
+        }
+
+        public FakeFriendsRepository(int number)
+        {
+            _store = new List<Friends>();
+            for (int i = 0; i < number; i++)
+            {
+                _store.Add(new Friends
+                {
+                    id = i,
+                    Created = DateTime.Now,
+                    Subject = FieldBuilder("Subject", i),
+                    Message = FieldBuilder("Message", i),
+                    Status = FieldBuilder("Status", i)
+                });
+            }
+        }
+
+        private static string FieldBuilder(string name, int i)
+        {
+            return string.Format("Fake-{0}-{1}", name, i);
+        }
+
+        public object GetContext()
+        {
+            return _store;
+        }
+
+        public Friends Create(Friends m)
+        {
+            if (m == null) throw new NullReferenceException();
+            _store.Add(m);
+            return m;
+        }
+
+        public void Delete(Friends m)
+        {
+            if (m == null) throw new NullReferenceException();
+            _store.Remove(m);
+        }
+
+        public void Edit(Friends m)
+        {
+            if (m == null) throw new NullReferenceException();
+            // Same rule as the job store: an unknown id throws, and only the first duplicate is
+            // replaced.
+            var item = _store.FindIndex(x => x.id == m.id);
+            _store[item] = m;
+        }
+
+        public Friends Get(int id)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public Friends Get(int id, string includeTables)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public Friends Get(int id, string[] includeTables)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public IQueryable<Friends> List()
+        {
+            return _store.AsQueryable();
+        }
+
+        public IQueryable<Friends> List(string includeTable)
+        {
+            return _store.AsQueryable();
+        }
+
+        public IQueryable<Friends> List(string[] includeTables)
+        {
+            return _store.AsQueryable();
+        }
+        public List<object> GetSelectList(string table, string column)
+        {
+            List<object> list = new List<object> {
+               new { Value = 1, Name = "Name1" },
+               new { Value = 2, Name = "Name2" },
+               new { Value = 3, Name = "Name3" },
+               new { Value = 4, Name = "Name4" },
+               new { Value = 5, Name = "Name5" },
+               new { Value = 6, Name = "Name6" },
+               new { Value = 7, Name = "Name7" },
+                new { Value = 8, Name = "Name8" },
+            };
+
+            return list;
+        }
+    }
+
+    /// <summary>
+    /// Uploads counterpart of FakeJobRepository, with the same store rules.
+    /// </summary>
+    public class FakeUploadsRepository : IUploadsRepository
+    {
+        private List<Uploads> _store;
+
+        public FakeUploadsRepository()
+            : this(10)
+        {
+        }
+
+        public FakeUploadsRepository(int number)
+        {
+            _store = new List<Uploads>();
+            for (int i = 0; i < number; i++)
+            {
+                _store.Add(new Uploads
+                {
+                    id = i,
+                    name = FieldBuilder("name", i),
+                    thumbnail = FieldBuilder("thumbnail", i),
+                    path = FieldBuilder("path", i),
+                    tags = FieldBuilder("tags", i),
+                    created = DateTime.Now,
+                    shareStatus = FieldBuilder("shareStatus", i),
+                    mime = FieldBuilder("mime", i),
+                    Owner_id = 12,
+                    size = 12,
+                    thumbpath = FieldBuilder("thumbpath", i),
+                    originalname = FieldBuilder("originalname", i)
+                });
+            }
+        }
+
+        private static string FieldBuilder(string name, int i)
+        {
+            return string.Format("Fake-{0}-{1}", name, i);
+        }
+
+        public object GetContext()
+        {
+            return _store;
+        }
+
+        public Uploads Create(Uploads m)
+        {
+            if (m == null) throw new NullReferenceException();
+            _store.Add(m);
+            return m;
+        }
+
+        public void Delete(Uploads m)
+        {
+            if (m == null) throw new NullReferenceException();
+            _store.Remove(m);
+        }
+
+        public void Edit(Uploads m)
+        {
+            if (m == null) throw new NullReferenceException();
+            // Same rule as the job store: an unknown id throws, and only the first duplicate is
+            // replaced.
+            var item = _store.FindIndex(x => x.id == m.id);
+            _store[item] = m;
+        }
+
+        public Uploads Get(int id)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public Uploads Get(int id, string includeTables)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public Uploads Get(int id, string[] includeTables)
+        {
+            return _store.Find(x => x.id == id);
+        }
+
+        public IQueryable<Uploads> List()
+        {
+            return _store.AsQueryable();
+        }
+
+        public IQueryable<Uploads> List(string includeTable)
+        {
+            return _store.AsQueryable();
+        }
+
+        public IQueryable<Uploads> List(string[] includeTables)
+        {
+            return _store.AsQueryable();
+        }
+        public List<object> GetSelectList(string table, string column)
+        {
+            List<object> list = new List<object> {
+               new { Value = 1, Name = "Name1" },
+               new { Value = 2, Name = "Name2" },
+               new { Value = 3, Name = "Name3" },
+               new { Value = 4, Name = "Name4" },
+               new { Value = 5, Name = "Name5" },
+               new { Value = 6, Name = "Name6" },
+               new { Value = 7, Name = "Name7" },
+                new { Value = 8, Name = "Name8" },
+            };
+
+            return list;
+        }
+    }
 }

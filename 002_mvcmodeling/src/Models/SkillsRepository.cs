@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Text.RegularExpressions;
-using MvcContrib.Sorting;
 using System.Web;
 using System.Web.Mvc;
-using mvcmodeling.Helpers;
 namespace mvcmodeling.Models
 {
     /// <summary>

@@ -1,7 +1,16 @@
-using System.Data.EntityClient;
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Data.Entity.Core.Metadata.Edm;
 using System.Xml.Serialization;
+
+// EF6 reads the model of EntityObject classes from these attributes.
+[assembly: EdmSchema]
+[assembly: EdmRelationship("WorkModel", "FK_Messages_Job", "Job", RelationshipMultiplicity.ZeroOrOne, typeof(mvcmodeling.Models.Job), "Messages", RelationshipMultiplicity.Many, typeof(mvcmodeling.Models.Messages))]
+[assembly: EdmRelationship("WorkModel", "FK_Messages_Person", "Person", RelationshipMultiplicity.ZeroOrOne, typeof(mvcmodeling.Models.Person), "Messages", RelationshipMultiplicity.Many, typeof(mvcmodeling.Models.Messages))]
+[assembly: EdmRelationship("WorkModel", "FK_Skills_Person", "Person", RelationshipMultiplicity.ZeroOrOne, typeof(mvcmodeling.Models.Person), "Skills", RelationshipMultiplicity.Many, typeof(mvcmodeling.Models.Skills))]
+[assembly: EdmRelationship("WorkModel", "FK_Friends_Person", "Person", RelationshipMultiplicity.ZeroOrOne, typeof(mvcmodeling.Models.Person), "Friends", RelationshipMultiplicity.Many, typeof(mvcmodeling.Models.Friends))]
+[assembly: EdmRelationship("WorkModel", "FK_Friends_Person1", "Person", RelationshipMultiplicity.ZeroOrOne, typeof(mvcmodeling.Models.Person), "Friends", RelationshipMultiplicity.Many, typeof(mvcmodeling.Models.Friends))]
 
 namespace mvcmodeling.Models {
     #region Contexts

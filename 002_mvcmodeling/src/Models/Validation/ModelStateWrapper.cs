@@ -1,5 +1,5 @@
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq.Expressions;
 using System.Web;
 using System.Web.Mvc;
@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Configuration.Provider;
 using System.Xml.Serialization;
 using mvcmodeling.Controllers;
-using xVal.Attributes;
 using xVal.ServerSide;
 
 namespace mvcmodeling.Models.Validation
