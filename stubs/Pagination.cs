@@ -6,8 +6,8 @@ using System.Linq;
 
 namespace MvcContrib.Pagination
 {
-    /// <summary>The items of one page of a sequence, with where that page stands.</summary>
-    public interface IPagination<T> : IEnumerable<T>
+    /// <summary>Where one page of a sequence stands.</summary>
+    public interface IPagination : IEnumerable
     {
         int PageNumber { get; }
         int PageSize { get; }
@@ -15,6 +15,11 @@ namespace MvcContrib.Pagination
         int TotalPages { get; }
         bool HasPreviousPage { get; }
         bool HasNextPage { get; }
+    }
+
+    /// <summary>The items of one page of a sequence.</summary>
+    public interface IPagination<T> : IPagination, IEnumerable<T>
+    {
     }
 
     public class Pagination<T> : IPagination<T>

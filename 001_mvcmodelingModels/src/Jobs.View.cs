@@ -28,6 +28,7 @@ namespace mvcmodeling.Models {
     [Serializable()]
     [DataContractAttribute(IsReference=true)]
     [EdmEntityTypeAttribute(NamespaceName="WorkModel", Name="Friends")]
+    [System.ComponentModel.DataAnnotations.MetadataType(typeof(FriendsMetadata))]
     public class Friends : EntityObject {
         #region Factory Method
         
@@ -407,6 +408,7 @@ namespace mvcmodeling.Models {
     [Serializable()]
     [DataContractAttribute(IsReference=true)]
     [EdmEntityTypeAttribute(NamespaceName="WorkModel", Name="Skills")]
+    [System.ComponentModel.DataAnnotations.MetadataType(typeof(SkillsMetadata))]
     public class Skills : EntityObject {
         #region Factory Method
         

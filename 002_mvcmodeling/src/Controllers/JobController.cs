@@ -44,7 +44,7 @@ namespace mvcmodeling.Controllers
 
         public ActionResult Index(int? page)
         {
-            return RedirectToAction("List", page);
+            return RedirectToAction("List", new { page });
         }
 
         public ActionResult List(int? page)

@@ -33,7 +33,7 @@ namespace mvcmodeling.Controllers
 
         public ActionResult Index(int? page)
         {
-            return RedirectToAction("List", page);
+            return RedirectToAction("List", new { page });
         }
         public ActionResult List(int? page)
         {
@@ -74,6 +74,7 @@ namespace mvcmodeling.Controllers
                 e.AddModelStateErrors(ModelState, "skills");
             }
 
+            _service.PopulateViewDataDropDownLists(ViewData, skills);
             return !ModelState.IsValid ? View("Create", skills) : RedirectToAction("List");
         }
         
@@ -103,6 +104,7 @@ namespace mvcmodeling.Controllers
                 e.AddModelStateErrors(ModelState, "skills");
             }
 
+            _service.PopulateViewDataDropDownLists(ViewData, skills);
             return !ModelState.IsValid ? View("Edit", skills) : RedirectToAction("List");
         }
 

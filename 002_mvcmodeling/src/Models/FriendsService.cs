@@ -295,7 +295,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -339,7 +339,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -378,7 +378,7 @@ namespace mvcmodeling.Models
                 return db.Friends.
                     OrderBy("it." + column).
                     SelectValue<int>("it.id").
-                    LastOrDefault();
+                    AsEnumerable().LastOrDefault();
 
             }
             catch

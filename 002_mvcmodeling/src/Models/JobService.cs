@@ -276,7 +276,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -320,7 +320,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -362,7 +362,7 @@ namespace mvcmodeling.Models
                 return db.Job.
                     OrderBy("it." + column).
                     SelectValue<int>("it.id").
-                    LastOrDefault();
+                    AsEnumerable().LastOrDefault();
 
             }
             catch

@@ -18,8 +18,13 @@ namespace mvcmodeling.Models
         }
         public Messages Create(Messages m)
         {
-            m.Job = db.Job.Where(x => x.id == m.Job.id).First();
-            m.Person = db.Person.Where(x => x.id == m.Person.id).First();
+            // Both are loaded before either is set: setting one adds m to the context with the
+            // other still a posted stub, which would then be inserted as a new row.
+            var job = db.Job.Where(x => x.id == m.Job.id).First();
+            var person = db.Person.Where(x => x.id == m.Person.id).First();
+            m.Job = null;
+            m.Person = person;
+            m.Job = job;
             db.AddToMessages(m);
             db.SaveChanges();
             return m;

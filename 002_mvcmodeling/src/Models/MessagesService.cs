@@ -241,7 +241,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -279,7 +279,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -315,7 +315,7 @@ namespace mvcmodeling.Models
                 return db.Messages.
                     OrderBy("it." + column).
                     SelectValue<int>("it.id").
-                    LastOrDefault();
+                    AsEnumerable().LastOrDefault();
 
             }
             catch

@@ -277,7 +277,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -321,7 +321,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -363,7 +363,7 @@ namespace mvcmodeling.Models
                 return db.Person.
                     OrderBy("it." + column).
                     SelectValue<int>("it.id").
-                    LastOrDefault();
+                    AsEnumerable().LastOrDefault();
 
             }
             catch

@@ -345,7 +345,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -383,7 +383,7 @@ namespace mvcmodeling.Models
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
                    SelectValue<int>("it.id").
-                   LastOrDefault();
+                   AsEnumerable().LastOrDefault();
 
             }
             catch
@@ -419,7 +419,7 @@ namespace mvcmodeling.Models
                 return db.Uploads.
                     OrderBy("it." + column).
                     SelectValue<int>("it.id").
-                    LastOrDefault();
+                    AsEnumerable().LastOrDefault();
 
             }
             catch

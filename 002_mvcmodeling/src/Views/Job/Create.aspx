@@ -1,0 +1,4 @@
+<%@ Page Language="C#" MasterPageFile="~/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage<mvcmodeling.Models.Job>" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+  <% using (Html.BeginForm()) { Html.RenderPartial("Form", Model); } %>
+</asp:Content>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" MasterPageFile="~/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage<MvcContrib.Pagination.IPagination<mvcmodeling.Models.Messages>>" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+  <p><%= Html.ActionLink("Create Messages", "Create") %></p>
+  <table>
+    <tr><th>Subject</th><th>Message</th><th>Job</th><th>Person</th><th></th></tr>
+    <% foreach (var item in Model) { %>
+    <tr><td><%= Html.Encode(item.Subject) %></td><td><%= Html.Encode(item.Message) %></td><td><%= Html.Encode(item.Job == null ? "" : item.Job.Name) %></td><td><%= Html.Encode(item.Person == null ? "" : item.Person.Name) %></td>
+      <td><%= Html.ActionLink("Details", "Details", new { id = item.id }) %> <%= Html.ActionLink("Edit", "Edit", new { id = item.id }) %></td></tr>
+    <% } %>
+  </table>
+  <% Html.RenderPartial("Pager", Model); %>
+</asp:Content>

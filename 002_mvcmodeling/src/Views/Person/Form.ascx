@@ -1,0 +1,10 @@
+<%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<mvcmodeling.Models.Person>" %>
+<%= Html.ValidationSummary() %>
+<%= Html.AntiForgeryToken() %>
+<%= Html.Hidden("Person.id", Model.id) %>
+<p><label for="Person_Name">Name</label> <%= Html.TextBox("Person.Name", Model.Name) %></p>
+<p><label for="Person_Location">Location</label> <%= Html.TextBox("Person.Location", Model.Location) %></p>
+<p><label for="Person_Travel">Travel</label> <%= Html.TextBox("Person.Travel", Model.Travel) %></p>
+<p><label for="Person_Pay">Pay</label> <%= Html.TextBox("Person.Pay", Model.Pay) %></p>
+<p><label for="Person_Photo">Photo</label> <input type="file" name="Person.Photo" id="Person_Photo" /></p>
+<p><input type="submit" value="Save" /> <%= Html.ActionLink("Back to list", "List") %></p>

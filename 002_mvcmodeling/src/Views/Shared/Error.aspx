@@ -1,0 +1,4 @@
+<%@ Page Title="Error" Language="C#" MasterPageFile="~/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage<System.Web.Mvc.HandleErrorInfo>" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+  <h2>Sorry, an error occurred while processing your request.</h2>
+</asp:Content>

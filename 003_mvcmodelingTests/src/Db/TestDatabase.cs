@@ -1,0 +1,53 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace mvcmodeling.Tests.Db
+{
+    /// <summary>
+    /// Gives the tests of this folder a new SQLite database made from the shipped table SQL; the
+    /// WorkEntities connection of App.config finds it through |DataDirectory|.
+    /// </summary>
+    [TestClass]
+    public class TestDatabase
+    {
+        public static string Folder;
+
+        [AssemblyInitialize]
+        public static void Create(TestContext context)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "mvcmodeling-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            AppDomain.CurrentDomain.SetData("DataDirectory", Folder);
+            // As under the host: the web root is the application, and its Web.config is the
+            // configuration that System.Web, and EF with it, reads.
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+            AppDomain.CurrentDomain.SetData(".appPath", WebRoot + Path.DirectorySeparatorChar);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            string sql = File.ReadAllText(Path.Combine(WebRoot, "App_Data", "WorkModel.sql"));
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(Folder, "Work.db")))
+            {
+                connection.Open();
+                new SQLiteCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        [AssemblyCleanup]
+        public static void Remove()
+        {
+            Directory.Delete(Folder, true);
+        }
+
+        /// <summary>The web root, 002_mvcmodeling/src, found from the test assembly's folder.</summary>
+        public static string WebRoot
+        {
+            get
+            {
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!Directory.Exists(Path.Combine(dir.FullName, "002_mvcmodeling"))) dir = dir.Parent;
+                return Path.Combine(dir.FullName, "002_mvcmodeling", "src");
+            }
+        }
+    }
+}
