@@ -181,7 +181,7 @@ namespace mvcmodeling.Controllers
         {
             // Distinct works on (id, Name) pairs, so two people with the same name both appear.
             var returnValue = (from x in _service.List().Select(Fields.Display).Distinct() orderby x.Name select x);
-            return Json(returnValue);
+            return Json(returnValue, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetTagSuggest(string id, int? total)
@@ -189,7 +189,7 @@ namespace mvcmodeling.Controllers
             // ToList pulls every name into memory first. The prefix match ignores case, and id
             // must not be null.
             var returnValue = (from x in _service.List().Select(Fields.Tag).ToList().Where(x => x.ToLower().StartsWith(id.ToLower())).Distinct() orderby x select x).Take(total ?? PageSize);
-            return Json(returnValue);
+            return Json(returnValue, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetTagCloud(int? total)
@@ -197,7 +197,7 @@ namespace mvcmodeling.Controllers
             // Counts people per Name and keeps the most frequent first, 10 by default.
             var returnValue = (from x in _service.List().GroupBy(Fields.Tag)
                                select new { Tag = x.Key, Count = x.Count() }).OrderByDescending(x => x.Count).Take(total ?? PageSize);
-            return Json(returnValue);
+            return Json(returnValue, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult SearchSuggest(string id, int? total)
@@ -216,7 +216,7 @@ namespace mvcmodeling.Controllers
 
             var returnValueRecords = (from x in returnValue.SelectMany(x => x.record).ToList().Distinct() orderby x select x).Take(total ?? PageSize);
 
-            return Json(returnValueRecords);
+            return Json(returnValueRecords, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult Search(string id, int? total)
@@ -233,7 +233,7 @@ namespace mvcmodeling.Controllers
                                          { e.rec.rec.id };
             // At most total distinct ids, 10 by default, in ascending id order.
             var returnValueRecords = (from x in returnValue.ToList().Distinct() orderby x.id select x).Take(total ?? PageSize);
-            return Json(returnValueRecords);
+            return Json(returnValueRecords, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult Permalink(string link, string output)
@@ -249,7 +249,7 @@ namespace mvcmodeling.Controllers
             output = output ?? "html";
             if (output == "Json")
             {
-                return Json(returnValue);
+                return Json(returnValue, JsonRequestBehavior.AllowGet);
             }
             else
             {
@@ -264,8 +264,10 @@ namespace mvcmodeling.Controllers
         }
         /// <summary>
         /// Turns the input into a slug before comparing it with each person's slug. If nothing
-        /// matches, the view gets null.
+        /// matches, the view gets null. Reached as ByPermalink, since MVC cannot choose between two
+        /// actions named Permalink.
         /// </summary>
+        [ActionName("ByPermalink")]
         public ActionResult Permalink(string permalink)
         {
             this.ViewData["Title"] = "Index Person by Permalink: " + permalink;
@@ -276,12 +278,12 @@ namespace mvcmodeling.Controllers
         private IOrderedQueryable<Person> GetListContains(string word, Expression<Func<Person, string>> predicate)
         {
             // Contains is a case-sensitive substring test, and results are ordered by the same
-            // field.
-            return _service.List().Where(x => predicate.Compile().Invoke(x).Contains(word)).OrderBy(x => predicate.Compile().Invoke(x));
+            // field. The compiled predicate runs in memory, since the store cannot run it.
+            return _service.List().ToList().AsQueryable().Where(x => predicate.Compile().Invoke(x).Contains(word)).OrderBy(x => predicate.Compile().Invoke(x));
         }
         private IOrderedQueryable<Person> GetListEqual(string word, Expression<Func<Person, string>> predicate)
         {
-            return _service.List().Where(x => predicate.Compile().Invoke(x).Equals(word)).OrderBy(x => predicate.Compile().Invoke(x));
+            return _service.List().ToList().AsQueryable().Where(x => predicate.Compile().Invoke(x).Equals(word)).OrderBy(x => predicate.Compile().Invoke(x));
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace mvcmodeling.Controllers
             var d = _service.List().Select(DisplayNames).
                 Distinct().
                 OrderBy(x => x.Name);
-            return Json(d);
+            return Json(d, JsonRequestBehavior.AllowGet);
         }                
         #region Private
 

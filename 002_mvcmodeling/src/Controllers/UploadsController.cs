@@ -36,7 +36,7 @@ namespace mvcmodeling.Controllers
                 path += "../";
                 currentFile.mime = "image/gif";
             }
-            return File(path + currentFile.thumbnail, currentFile.mime);
+            return File(Server.MapPath(path + currentFile.thumbnail), currentFile.mime);
         }
         public ActionResult GetFullImage(string id)
         {
@@ -82,15 +82,15 @@ namespace mvcmodeling.Controllers
                     {
                         if (_service.DeleteUpload(Request.QueryString["url"]))
                         {
-                            return Json(true);
+                            return Json(true, JsonRequestBehavior.AllowGet);
                         }
                     }
-                    return Json(false);
+                    return Json(false, JsonRequestBehavior.AllowGet);
 
             }
             catch
             {
-                return Json(false);
+                return Json(false, JsonRequestBehavior.AllowGet);
             }
         }
 
@@ -101,13 +101,13 @@ namespace mvcmodeling.Controllers
                 string response = _service.Rotate(Request.QueryString["url"]);
                 if(response == "")
                 {
-                    return Json("");
+                    return Json("", JsonRequestBehavior.AllowGet);
                 } else 
-                    return Json(response);
+                    return Json(response, JsonRequestBehavior.AllowGet);
             }
             catch
             {
-                return Json("");
+                return Json("", JsonRequestBehavior.AllowGet);
             }
         }
 
@@ -117,11 +117,11 @@ namespace mvcmodeling.Controllers
             try
             {
                 List<string> photos = _service.SearchImages(id);
-                return Json(photos);
+                return Json(photos, JsonRequestBehavior.AllowGet);
             }
             catch
             {
-                return Json("");
+                return Json("", JsonRequestBehavior.AllowGet);
             }
         }
 
@@ -153,11 +153,11 @@ namespace mvcmodeling.Controllers
             try
             {
                 string response = this.UploadsFileSave();
-                return Json(response);
+                return Json(response, JsonRequestBehavior.AllowGet);
             }
             catch
             {
-                return Json("");
+                return Json("", JsonRequestBehavior.AllowGet);
             }
         }
 
@@ -215,7 +215,7 @@ namespace mvcmodeling.Controllers
                         existingFile = _service.GetByThumb(guidValue);
                     } else
                     {
-                        return View("AddFiles", file);
+                        return View("AddFile", file);
                     }
                 }
 
