@@ -25,6 +25,7 @@ namespace mvcmodeling.Tests.Db
             AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
             AppDomain.CurrentDomain.SetData(".appPath", WebRoot + Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            System.Web.Configuration.WebConfigurationManager.GetSection("connectionStrings");
             string sql = File.ReadAllText(Path.Combine(WebRoot, "App_Data", "WorkModel.sql"));
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(Folder, "Work.db")))
             {
