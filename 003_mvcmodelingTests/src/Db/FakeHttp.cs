@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Security.Principal;
 using System.Web;
@@ -8,7 +7,7 @@ using System.Web.Routing;
 namespace mvcmodeling.Tests.Db
 {
     /// <summary>
-    /// A request with posted files, form and query values and a user, for the actions that read them.
+    /// A request with form and query values and a user, and no posted file, for the actions that read them.
     /// </summary>
     public class FakeHttp : HttpContextBase
     {
@@ -18,7 +17,6 @@ namespace mvcmodeling.Tests.Db
         public override IPrincipal User { get; set; }
         public override System.Collections.IDictionary Items { get { return _items; } }
         public NameValueCollection Values { get { return _request.Values; } }
-        public List<HttpPostedFileBase> Files { get { return _request.FileList.Posted; } }
 
         /// <summary>Hands this request to controller, as the host does.</summary>
         public T To<T>(T controller) where T : Controller
@@ -30,19 +28,16 @@ namespace mvcmodeling.Tests.Db
         class FakeRequest : HttpRequestBase
         {
             public readonly NameValueCollection Values = new NameValueCollection();
-            public readonly FakeFiles FileList = new FakeFiles();
-            public override HttpFileCollectionBase Files { get { return FileList; } }
+            public override HttpFileCollectionBase Files { get { return new NoFiles(); } }
             public override NameValueCollection QueryString { get { return Values; } }
             public override NameValueCollection Form { get { return Values; } }
             public override string this[string key] { get { return Values[key]; } }
         }
 
-        class FakeFiles : HttpFileCollectionBase
+        /// <summary>A request that posts no file.</summary>
+        class NoFiles : HttpFileCollectionBase
         {
-            public readonly List<HttpPostedFileBase> Posted = new List<HttpPostedFileBase>();
-            public override int Count { get { return Posted.Count; } }
-            public override HttpPostedFileBase this[int index] { get { return Posted[index]; } }
-            public override HttpPostedFileBase this[string name] { get { return Posted.Count > 0 ? Posted[0] : null; } }
+            public override int Count { get { return 0; } }
         }
     }
 }
