@@ -6,8 +6,8 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace mvcmodeling.Tests.Db
 {
     /// <summary>
-    /// Gives the tests of this folder a new SQLite database made from the shipped table SQL; the
-    /// WorkEntities connection of App.config finds it through |DataDirectory|.
+    /// Gives the tests of this folder a new application folder and a new SQLite database in it made
+    /// from the shipped table SQL; the WorkEntities connection of Web.config finds it through |DataDirectory|.
     /// </summary>
     [TestClass]
     public class TestDatabase
@@ -20,10 +20,14 @@ namespace mvcmodeling.Tests.Db
             Folder = Path.Combine(Path.GetTempPath(), "mvcmodeling-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             AppDomain.CurrentDomain.SetData("DataDirectory", Folder);
-            // As under the host: the web root is the application, and its Web.config is the
-            // configuration that System.Web, and EF with it, reads.
+            // As under the host: the application is a copy of the web root's Web.config, placeholder
+            // and uploads folder, and that Web.config is the configuration that System.Web, and EF
+            // with it, reads.
+            Directory.CreateDirectory(Path.Combine(Folder, "App_Data", "Uploads"));
+            File.Copy(Path.Combine(WebRoot, "Web.config"), Path.Combine(Folder, "Web.config"));
+            File.Copy(Path.Combine(WebRoot, "App_Data", "noimage.gif"), Path.Combine(Folder, "App_Data", "noimage.gif"));
             AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
-            AppDomain.CurrentDomain.SetData(".appPath", WebRoot + Path.DirectorySeparatorChar);
+            AppDomain.CurrentDomain.SetData(".appPath", Folder + Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             System.Web.Configuration.WebConfigurationManager.GetSection("connectionStrings");
             string sql = File.ReadAllText(Path.Combine(WebRoot, "App_Data", "WorkModel.sql"));
