@@ -248,7 +248,7 @@ namespace mvcmodeling.Controllers
         }
         private void SendEmailShare(Uploads existingRes)
         {
-            if (existingRes.shareStatus.Trim().Length > 0)
+            if ((existingRes.shareStatus ?? "").Trim().Length > 0)
             {
                 CodeTemplates.Email mail = new CodeTemplates.Email();
                 string subject = String.Format("CalbeVan.org - {0} sent you a new File: '{1}'", ControllerContext.HttpContext.User.Identity.Name, existingRes.originalname);

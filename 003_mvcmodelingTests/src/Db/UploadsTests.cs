@@ -149,6 +149,22 @@ namespace mvcmodeling.Tests.Db
         }
 
         [TestMethod]
+        public void AddFile_WithNoShareAddressesShowsSuccessAndSendsNoMail()
+        {
+            var smtp = new TcpListener(IPAddress.Loopback, int.Parse(Resources.settings.SMTPPort));
+            smtp.Start();
+            try
+            {
+                var http = Posting("unshared.png");
+                var view = (ViewResult)http.To(new UploadsController()).AddFile(new Uploads { path = "docs", tags = "waves", shareStatus = null });
+                Assert.AreEqual("Success", view.ViewName);
+                Assert.AreEqual("waves", ((Uploads)view.ViewData.Model).tags);
+                Assert.IsFalse(smtp.Pending());
+            }
+            finally { smtp.Stop(); }
+        }
+
+        [TestMethod]
         public void DownloadFile_SendsTheFileUnderItsOriginalName()
         {
             var http = Posting("download.png");
