@@ -70,18 +70,18 @@ namespace mvcmodeling.Tests
         public void List_FriendsService_Pass()
         {
             // Assert
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         /// <summary>
-        /// Overwrites FakeRecord with the first stored record, so cleanup deletes that record
-        /// instead of the built one.
+        /// FakeRecord is a local here, the first stored record, so cleanup deletes only the built
+        /// one.
         /// </summary>
         [TestMethod]
         public void Get_FriendsService_Pass()
         {
             // Arrange
-            FakeRecord = _target.List().Take(1).Single() as Friends;
+            Friends FakeRecord = _target.List().Take(1).Single() as Friends;
 
             // Act
             var input = _target.Get(FakeRecord.id);
@@ -136,8 +136,8 @@ namespace mvcmodeling.Tests
         }
 
         /// <summary>
-        /// Edits the first stored record in place; the changed subject stays in the shared
-        /// repository for later tests.
+        /// Edits the first stored record in place, and puts the subject back at the end for the
+        /// later tests that share the repository.
         /// </summary>
         [TestMethod]
         public void Edit_FriendsService_Pass()
@@ -158,6 +158,8 @@ namespace mvcmodeling.Tests
             var lFriends = _target.List().Where(x => x.id == FriendsToEdit.id).ToList();
             Assert.IsTrue(lFriends.Count == 1, "List result did not return the expected value");
             Assert.AreNotEqual(OldSubject, lFriends[0].Subject, "Subject was change correctly");
+            FriendsToEdit.Subject = OldSubject;
+            _target.Edit(FriendsToEdit);
         }
         #endregion
 
@@ -224,12 +226,12 @@ namespace mvcmodeling.Tests
 
         #region Fake objects
         /// <summary>
-        /// Id is count plus one, so with 5 records it is 6 and Subject is "Fake-Subject-6"; that id
-        /// is free only while stored ids run 1 to count.
+        /// Id is one above the largest stored id, so with ids up to 5 it is 6 and Subject is
+        /// "Fake-Subject-6"; no stored record has that id.
         /// </summary>
         static Friends BuildFakeFriends()
         {
-            int CurTotRecs = _target.List().Count() + 1;
+            int CurTotRecs = _target.List().Max(x => x.id) + 1;
             // Build test object
             return new Friends()
             {

@@ -53,15 +53,14 @@ namespace mvcmodeling.Tests
         [TestMethod]
         public void List_JobService_Pass()
         {
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
         public void Get_JobService_Pass()
         {
-            // Overwrites the built record with the first stored one, so cleanup then deletes that
-            // existing job rather than the unsaved fake.
-            FakeRecord = _target.List()
+            // A local FakeRecord: the first stored job, so cleanup deletes only the built fake.
+            Job FakeRecord = _target.List()
                             .Take(1)
                             .Single();
             var jobService = _target.Get(FakeRecord.id);
@@ -132,8 +131,8 @@ namespace mvcmodeling.Tests
         [TestMethod]
         public void Edit_JobService_Pass()
         {
-            // Edits the first stored job in place; the name stays "FakeName" for later tests
-            // because the repository is shared.
+            // Edits the first stored job in place, and puts the name back at the end because the
+            // repository is shared.
             Job ToEdit = _target.List()
                             .Take(1)
                             .Single();
@@ -147,6 +146,8 @@ namespace mvcmodeling.Tests
                                 .ToList();
             Assert.IsTrue(jobs.Count == 1, "List result did not return the expected value");
             Assert.AreNotEqual(oldName, jobs[0].Name, "Name was change correctly");
+            ToEdit.Name = oldName;
+            _target.Edit(ToEdit);
         }
 
         [TestMethod]
@@ -159,9 +160,9 @@ namespace mvcmodeling.Tests
 
         private static Job BuildFakeJob()
         {
-            // The id is the current count plus one, e.g. 3 stored jobs give id 4 and names like
-            // "Fake-Name-4"; this only avoids clashes while stored ids stay within 1..count.
-            int i = _target.List().Count() + 1;
+            // The id is one above the largest stored id, e.g. ids up to 3 give id 4 and names like
+            // "Fake-Name-4", so it never clashes with a stored job.
+            int i = _target.List().Max(x => x.id) + 1;
             Job FakeRecord = new Job
             {
                 id = i,

@@ -62,15 +62,15 @@ namespace mvcmodeling.Tests
 
         [TestMethod]
         public void List_MessagesService_Pass() {
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
         public void Get_MessagesService_Pass()
         {
             // Single() throws if the store is empty, so this test needs at least one seeded
-            // record. It also reassigns FakeRecord, so cleanup will delete that seeded record.
-            FakeRecord = _target.List().Take(1).Single(); 
+            // record. FakeRecord is a local here, so cleanup deletes only the built record.
+            Messages FakeRecord = _target.List().Take(1).Single(); 
           
             Messages NewRecord = _target.Get(FakeRecord.id);
 
@@ -162,8 +162,8 @@ namespace mvcmodeling.Tests
         public void Edit_MessagesService_Pass()
         { 
 
-            // This edits the first stored record in place. The edited text stays in the shared
-            // store after the test ends.
+            // This edits the first stored record in place, and puts the text back at the end so the
+            // shared store is left as it was.
             Messages ToEdit = _target.List().Take(1).Single();
 
             string OriginalName = ToEdit.Message;
@@ -184,6 +184,8 @@ namespace mvcmodeling.Tests
             Assert.IsTrue(TempMessages.Count == 1, "List result did not return the expected value");
 
             Assert.AreNotEqual(OriginalName, TempMessages[0].Message, "Message was change correctly");
+            ToEdit.Message = OriginalName;
+            _target.Edit(ToEdit);
         }
 
 
@@ -200,9 +202,9 @@ namespace mvcmodeling.Tests
 
         private static Messages BuildFakeMessages()
         {    
-            // The id is one more than the current count. For example, with 3 stored records the id
-            // is 4. It is unique only if the existing ids run from 1 to count.
-            int i = _target.List().Count() + 1;
+            // The id is one more than the largest stored id. For example, with ids up to 3 the id
+            // is 4, so it is always unique.
+            int i = _target.List().Max(x => x.id) + 1;
 
             return new Messages()
             {

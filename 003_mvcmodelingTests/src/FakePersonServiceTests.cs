@@ -53,15 +53,14 @@ namespace mvcmodeling.Tests
         [TestMethod]
         public void List_PersonService_Pass()
         {
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
         public void Get_PersonService_Pass()
         {
-            // Replaces the built person with the first stored one, so cleanup afterwards deletes
-            // that existing record.
-            FakeRecord = _target.List()
+            // A local FakeRecord: the first stored person, so cleanup deletes only the built fake.
+            Person FakeRecord = _target.List()
                             .Take(1)
                             .Single();
             var personService = _target.Get(FakeRecord.id);
@@ -132,8 +131,8 @@ namespace mvcmodeling.Tests
         [TestMethod]
         public void Edit_PersonService_Pass()
         {
-            // Renames the first stored person in place; the change remains visible to later tests
-            // through the shared repository.
+            // Renames the first stored person in place, and puts the name back at the end, since
+            // later tests share the repository.
             Person ToEdit = _target.List()
                             .Take(1)
                             .Single();
@@ -147,6 +146,8 @@ namespace mvcmodeling.Tests
                                 .ToList();
             Assert.IsTrue(persons.Count == 1, "List result did not return the expected value");
             Assert.AreNotEqual(oldName, persons[0].Name, "Name was change correctly");
+            ToEdit.Name = oldName;
+            _target.Edit(ToEdit);
         }
 
         [TestMethod]
@@ -159,9 +160,9 @@ namespace mvcmodeling.Tests
 
         private static Person BuildFakePerson()
         {
-            // Id is count plus one, e.g. 5 stored people give id 5+1 = 6; this assumes existing
-            // ids do not already use that number.
-            int i = _target.List().Count() + 1;
+            // Id is one above the largest stored id, e.g. ids up to 5 give id 6, which no stored
+            // person uses.
+            int i = _target.List().Max(x => x.id) + 1;
             Person FakeRecord = new Person
             {
                 id = i,

@@ -58,15 +58,15 @@ namespace mvcmodeling.Tests
 
         [TestMethod]
         public void List_SkillsService_Pass() {
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
         public void Get_SkillsService_Pass()
         {
-            // Single() throws if there is no seeded skill. Reassigning FakeRecord makes cleanup
-            // delete this seeded record.
-            FakeRecord = _target.List().Take(1).Single(); 
+            // Single() throws if there is no seeded skill. FakeRecord is a local here, so cleanup
+            // deletes only the built record.
+            Skills FakeRecord = _target.List().Take(1).Single(); 
           
             Skills NewRecord = _target.Get(FakeRecord.id);
 
@@ -152,7 +152,7 @@ namespace mvcmodeling.Tests
         public void Edit_SkillsService_Pass()
         { 
 
-            // This edits the first stored skill. The new value stays in the shared store.
+            // This edits the first stored skill, and puts the value back at the end.
             Skills ToEdit = _target.List().Take(1).Single();
 
             string OriginalName = ToEdit.Skill;
@@ -173,6 +173,8 @@ namespace mvcmodeling.Tests
             Assert.IsTrue(TempSkills.Count == 1, "List result did not return the expected value");
 
             Assert.AreNotEqual(OriginalName, TempSkills[0].Skill, "Skill was change correctly");
+            ToEdit.Skill = OriginalName;
+            _target.Edit(ToEdit);
         }
 
 
@@ -189,9 +191,9 @@ namespace mvcmodeling.Tests
 
         private static Skills BuildFakeSkills()
         {    
-            // The id is count + 1. For example, 2 skills give id 3. It is unique only while the
-            // stored ids are 1 to count.
-            int i = _target.List().Count() + 1;
+            // The id is one above the largest stored id. For example, ids up to 2 give id 3, so it
+            // is always unique.
+            int i = _target.List().Max(x => x.id) + 1;
 
             return new Skills()
             {

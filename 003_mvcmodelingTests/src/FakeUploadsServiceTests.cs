@@ -59,15 +59,15 @@ namespace mvcmodeling.Tests
 
         [TestMethod]
         public void List_UploadsService_Pass() {
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
         public void Get_UploadsService_Pass()
         {
-            // This needs at least one seeded upload, otherwise Single() throws. Reassigning
-            // FakeRecord means cleanup deletes this seeded record.
-            FakeRecord = _target.List().Take(1).Single(); 
+            // This needs at least one seeded upload, otherwise Single() throws. FakeRecord is a
+            // local here, so cleanup deletes only the built record.
+            Uploads FakeRecord = _target.List().Take(1).Single(); 
           
             Uploads NewRecord = _target.Get(FakeRecord.id);
 
@@ -174,8 +174,8 @@ namespace mvcmodeling.Tests
         public void Edit_UploadsService_Pass()
         { 
 
-            // This changes the name of the first stored upload. The change stays in the shared
-            // store for the tests that follow.
+            // This changes the name of the first stored upload, and puts it back at the end so the
+            // tests that follow see the shared store as it was.
             Uploads ToEdit = _target.List().Take(1).Single();
 
             string OriginalName = ToEdit.name;
@@ -196,6 +196,8 @@ namespace mvcmodeling.Tests
             Assert.IsTrue(TempUploads.Count == 1, "List result did not return the expected value");
 
             Assert.AreNotEqual(OriginalName, TempUploads[0].name, "name was change correctly");
+            ToEdit.name = OriginalName;
+            _target.Edit(ToEdit);
         }
 
 
@@ -212,9 +214,9 @@ namespace mvcmodeling.Tests
 
         private static Uploads BuildFakeUploads()
         {    
-            // The next id is count + 1. For example, 5 records give id 6. This assumes the
-            // existing ids are 1 to count with no gaps.
-            int i = _target.List().Count() + 1;
+            // The next id is one above the largest stored id. For example, ids up to 5 give id 6,
+            // whatever gaps the stored ids have.
+            int i = _target.List().Max(x => x.id) + 1;
 
             return new Uploads()
             {

@@ -52,7 +52,16 @@ namespace mvcmodeling.CodeTemplates
 			fileBase.SaveAs(UploadData.path);
 
 			//Save Thumb
-			Thumbnail(fileBase, UploadData.thumbpath);
+			try
+			{
+				Thumbnail(fileBase, UploadData.thumbpath);
+			}
+			catch
+			{
+				// Not an image: no record is made of it, so the original goes too.
+				File.Delete(UploadData.path);
+				throw;
+			}
 		}
 
 		public bool Delete()
@@ -81,44 +90,48 @@ namespace mvcmodeling.CodeTemplates
 
 		public void Thumbnail(Stream iStream, string filename, Int32 thumb_width, Int32 thumb_height)
 		{
-			Image source_Image = Image.FromStream(iStream);
-
-			// mantener el aspect ratio
-			int width = source_Image.Width;
-			int height = source_Image.Height;
-
-			int newWidth, newHeight;
-			float ratio = (float) thumb_width/thumb_height;
-			float imageRatio = (float) width/height;
-			if (ratio > imageRatio)
+			using (Image source_Image = Image.FromStream(iStream))
 			{
-				newHeight = thumb_height;
-				newWidth = (int) Math.Floor(imageRatio*thumb_height);
+				// mantener el aspect ratio
+				int width = source_Image.Width;
+				int height = source_Image.Height;
+
+				int newWidth, newHeight;
+				float ratio = (float) thumb_width/thumb_height;
+				float imageRatio = (float) width/height;
+				if (ratio > imageRatio)
+				{
+					newHeight = thumb_height;
+					newWidth = (int) Math.Floor(imageRatio*thumb_height);
+				}
+				else
+				{
+					newHeight = (int) Math.Floor(thumb_width/imageRatio);
+					newWidth = thumb_width;
+				}
+
+
+				newWidth = newWidth > thumb_width ? thumb_width : newWidth;
+				newHeight = newHeight > thumb_height ? thumb_height : newHeight;
+
+				// Create new image
+				using (var bmp = new Bitmap(thumb_width, thumb_height))
+				using (Graphics Graphic = Graphics.FromImage(bmp))
+				using (var brush = new SolidBrush(Color.Transparent))
+				{
+					// Transparence :)
+					Graphic.FillRectangle(brush, new Rectangle(0, 0, thumb_width, thumb_height));
+
+					Int32 startX = (thumb_width - newWidth)/2;
+					Int32 startY = (thumb_height - newHeight)/2;
+
+					Graphic.InterpolationMode = InterpolationMode.HighQualityBicubic;
+					Graphic.DrawImage(source_Image, startX, startY, newWidth, newHeight);
+
+					bmp.Save(filename, ImageFormat.Png);
+				}
 			}
-			else
-			{
-				newHeight = (int) Math.Floor(thumb_width/imageRatio);
-				newWidth = thumb_width;
-			}
-
-
-			newWidth = newWidth > thumb_width ? thumb_width : newWidth;
-			newHeight = newHeight > thumb_height ? thumb_height : newHeight;
-
-			// Create new image
-			var bmp = new Bitmap(thumb_width, thumb_height);
-			Graphics Graphic = Graphics.FromImage(bmp);
-
-			// Transparence :)
-			Graphic.FillRectangle(new SolidBrush(Color.Transparent), new Rectangle(0, 0, thumb_width, thumb_height));
-
-			Int32 startX = (thumb_width - newWidth)/2;
-			Int32 startY = (thumb_height - newHeight)/2;
-
-			Graphic.InterpolationMode = InterpolationMode.HighQualityBicubic;
-			Graphic.DrawImage(source_Image, startX, startY, newWidth, newHeight);
-
-			bmp.Save(filename, ImageFormat.Png);		}
+		}
 
 		public Uploads Rotate()
 		{
@@ -161,16 +174,25 @@ namespace mvcmodeling.CodeTemplates
 		{
 			double widthRatio;
 			double heightRatio;
+			double startX, startY;
+			Size originalSize;
 			using (var imgThumb = new Bitmap(UploadData.thumbpath))
 			{
 				using (var imgOriginal = new Bitmap(UploadData.path))
 				{
 					widthRatio = imgOriginal.PhysicalDimension.Width / imgThumb.PhysicalDimension.Width;
 					heightRatio = imgOriginal.PhysicalDimension.Height / imgThumb.PhysicalDimension.Height;
+					// The thumbnail keeps the aspect ratio and centres the image: one scale, the
+					// larger, for both sides, less the padding around the image.
+					widthRatio = heightRatio = Math.Max(widthRatio, heightRatio);
+					startX = (imgThumb.Width - imgOriginal.Width / widthRatio) / 2;
+					startY = (imgThumb.Height - imgOriginal.Height / heightRatio) / 2;
+					originalSize = imgOriginal.Size;
 				}
 			}
 
-			var ajusted = new Rectangle { X = (int)(cropArea.X * widthRatio), Y = (int)(cropArea.Y * heightRatio), Width = (int)(cropArea.Width * widthRatio), Height = (int)(cropArea.Height * heightRatio) };
+			var ajusted = new Rectangle { X = (int)((cropArea.X - startX) * widthRatio), Y = (int)((cropArea.Y - startY) * heightRatio), Width = (int)(cropArea.Width * widthRatio), Height = (int)(cropArea.Height * heightRatio) };
+			ajusted.Intersect(new Rectangle(Point.Empty, originalSize));
 
 			//Procesa original
 			string photoPathNew = UploadData.path.Replace(Extension, "C" + Extension);
@@ -191,18 +213,20 @@ namespace mvcmodeling.CodeTemplates
 		{
 			using (var sourceBitmap = new Bitmap(file))
 			{
-				var croppedBitmap = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat);
+				using (var croppedBitmap = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat))
+				using (var st = new MemoryStream())
+				{
+					croppedBitmap.Save(st, ImageFormat.Png);
+					st.Position = 0;
+					var buffer = new byte[st.Length - 1];
 
-				var st = new MemoryStream();
-				croppedBitmap.Save(st, ImageFormat.Png);
-				st.Position = 0;
-				var buffer = new byte[st.Length - 1];
-
-				st.Read(buffer, 0, buffer.Length);
+					st.Read(buffer, 0, buffer.Length);
+					st.Position = 0;
 
 
-				Thumbnail(st, newPath, 150, 150);
-				croppedBitmap.Save(newPath);
+					Thumbnail(st, newPath, 150, 150);
+					croppedBitmap.Save(newPath);
+				}
 			}
 
 			File.Delete(file);

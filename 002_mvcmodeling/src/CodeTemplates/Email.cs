@@ -83,7 +83,7 @@ namespace mvcmodeling.CodeTemplates {
             //split the sendto value by semicolon
             //assume the first address is the "To" address
             //subsequent addresses are added to the "To" list as well
-            string[] emailAddresses = sendTo.Split(';');
+            string[] emailAddresses = sendTo.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (emailAddresses.Length >= 1)
             {
@@ -135,7 +135,16 @@ namespace mvcmodeling.CodeTemplates {
             smtpClient.Credentials = new NetworkCredential(SMTPUser, SMTPPassword);
             // Send throws on a server or delivery failure. Nothing catches it here, so the caller
             // gets an exception and no result string.
-            smtpClient.Send(objMessage);
+            try
+            {
+                smtpClient.Send(objMessage);
+            }
+            finally
+            {
+                // Disposing the message closes its attachments' files as well.
+                objMessage.Dispose();
+                smtpClient.Dispose();
+            }
 
             // Only the first address is named in the result, even when several recipients were
             // added. The time is the server's local time.

@@ -109,9 +109,8 @@ namespace mvcmodeling.Controllers
     {
       try
       {
-        // Edit restamps Created as well, so after every successful save it holds the time of the
-        // last edit.
-        messages.Created = DateTime.Now;
+        // The form does not post Created, so the stored creation time is kept.
+        messages.Created = GetMessages(messages.id).Created;
 
         if (_service.Edit(messages))
           return RedirectToAction("Details", new { id = messages.id });

@@ -42,7 +42,8 @@ namespace mvcmodeling.Controllers
         {
             if (id == null) throw new ArgumentNullException("id");
             Uploads found = _service.GetByThumb(id);
-            return File(found.path, found.mime);
+            // Only a file of the uploads folder is served, whatever path the record holds.
+            return File(_service.GetPhysicalFilePath(Path.GetFileName(found.path ?? "")), found.mime);
         }
 
         [Authorize(Roles = "Editor")]
@@ -74,6 +75,7 @@ namespace mvcmodeling.Controllers
             return Content(response);
         }
 
+        [Authorize(Roles = "Editor,Admin")]
         public ActionResult Delete()
         {
             try
@@ -94,6 +96,7 @@ namespace mvcmodeling.Controllers
             }
         }
 
+        [Authorize(Roles = "Editor,Admin")]
         public ActionResult Rotate()
         {
             try
@@ -148,6 +151,7 @@ namespace mvcmodeling.Controllers
             Uploads theFile = new Uploads();
             return View("AddFile", theFile);
         }
+        [Authorize(Roles = "Editor,Admin")]
         public ActionResult AJAXUpload()
         {
             try
@@ -165,6 +169,7 @@ namespace mvcmodeling.Controllers
         {
             // Upload and save the file
             HttpPostedFileBase photo = Request.Files[0];
+            if (!_service.IsAllowed(photo.FileName)) throw new Exception("File type not allowed");
             string shortName = null;
             FileInfo fi = new FileInfo(photo.FileName);
             shortName = fi.Extension;

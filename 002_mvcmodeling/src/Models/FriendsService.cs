@@ -33,7 +33,7 @@ namespace mvcmodeling.Models
         {
             // ViewData.Add throws if the label is already present, so this runs once per
             // dictionary and label.
-            ViewData.Add(  label,    new SelectList( GetSelectList(table, column), "Value", "Name", selectedIndex ));
+            ViewData.Add(  label,    new SelectList( _repository.GetSelectList(table, column), "Value", "Name", selectedIndex ));
         }
 
         /// <summary>
@@ -215,10 +215,10 @@ namespace mvcmodeling.Models
             {
                 if (!IsColumnName(column)) return null;
 
-                string sql = "SELECT " + column + " FROM db.Friends WHERE " + column + " LIKE '@key'\" ORDER BY " + column;
+                string sql = "SELECT VALUE it." + column + " FROM WorkEntities.Friends AS it WHERE it." + column + " LIKE @key ORDER BY it." + column;
                 var result = db.CreateQuery<string>(sql);
 
-                result.Parameters.Add(new ObjectParameter("key", "value"));
+                result.Parameters.Add(new ObjectParameter("key", value));
 
                 if (count != 0)
                 {
@@ -271,7 +271,7 @@ namespace mvcmodeling.Models
                 return db.Friends.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -294,8 +294,8 @@ namespace mvcmodeling.Models
                 return db.Friends.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -319,7 +319,7 @@ namespace mvcmodeling.Models
                 return db.Friends.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -338,8 +338,8 @@ namespace mvcmodeling.Models
                 return db.Friends.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -359,7 +359,7 @@ namespace mvcmodeling.Models
 
                 return db.Friends.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
+                    AsEnumerable().Select(x => x.id).
                     FirstOrDefault();
 
             }
@@ -377,8 +377,8 @@ namespace mvcmodeling.Models
 
                 return db.Friends.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
-                    AsEnumerable().LastOrDefault();
+                    AsEnumerable().Select(x => x.id).
+                    LastOrDefault();
 
             }
             catch

@@ -199,10 +199,10 @@ namespace mvcmodeling.Models
             {
                 if (!IsColumnName(column)) return null;
 
-                string sql = "SELECT " + column + " FROM db.Job WHERE " + column + " LIKE '@key'\" ORDER BY " + column;
+                string sql = "SELECT VALUE it." + column + " FROM WorkEntities.Job AS it WHERE it." + column + " LIKE @key ORDER BY it." + column;
                 var result = db.CreateQuery<string>(sql);
 
-                result.Parameters.Add(new ObjectParameter("key", "value"));
+                result.Parameters.Add(new ObjectParameter("key", value));
 
                 if (count != 0)
                 {
@@ -253,7 +253,7 @@ namespace mvcmodeling.Models
                 return db.Job.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -275,8 +275,8 @@ namespace mvcmodeling.Models
                 return db.Job.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -300,7 +300,7 @@ namespace mvcmodeling.Models
                 return db.Job.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -319,8 +319,8 @@ namespace mvcmodeling.Models
                 return db.Job.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -340,7 +340,7 @@ namespace mvcmodeling.Models
 
                 return db.Job.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
+                    AsEnumerable().Select(x => x.id).
                     FirstOrDefault();
 
             }
@@ -361,8 +361,8 @@ namespace mvcmodeling.Models
 
                 return db.Job.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
-                    AsEnumerable().LastOrDefault();
+                    AsEnumerable().Select(x => x.id).
+                    LastOrDefault();
 
             }
             catch
@@ -383,7 +383,7 @@ namespace mvcmodeling.Models
         private void MakeSelectList(IDictionary<string, object> ViewData, string label, string table, string column, int? selectedIndex)
         {
             // Add throws on a duplicate label, so call once per label.
-            ViewData.Add(  label,    new SelectList( GetSelectList(table, column), "Value", "Name", selectedIndex ));
+            ViewData.Add(  label,    new SelectList( _repository.GetSelectList(table, column), "Value", "Name", selectedIndex ));
         }
     }
 }

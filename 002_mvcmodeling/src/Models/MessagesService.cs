@@ -25,7 +25,7 @@ namespace mvcmodeling.Models
 
         private void MakeSelectList(IDictionary<string, object> ViewData, string label, string table, string column, int? selectedIndex)
         {
-            ViewData.Add(  label,    new SelectList( GetSelectList(table, column), "Value", "Name", selectedIndex ));
+            ViewData.Add(  label,    new SelectList( _repository.GetSelectList(table, column), "Value", "Name", selectedIndex ));
         }
 
         public MessagesService(IValidationDictionary validationDictionary) :
@@ -172,7 +172,7 @@ namespace mvcmodeling.Models
             {
                 if (!IsColumnName(column)) return null;
 
-                string sql = "SELECT " + column + " FROM db.Messages WHERE " + column + " LIKE @key ORDER BY " + column;
+                string sql = "SELECT VALUE it." + column + " FROM WorkEntities.Messages AS it WHERE it." + column + " LIKE @key ORDER BY it." + column;
                 var result = db.CreateQuery<string>(sql);
 
                 result.Parameters.Add(new ObjectParameter("key", value));
@@ -221,7 +221,7 @@ namespace mvcmodeling.Models
                 return db.Messages.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -240,8 +240,8 @@ namespace mvcmodeling.Models
                 return db.Messages.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -259,7 +259,7 @@ namespace mvcmodeling.Models
                 return db.Messages.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -278,8 +278,8 @@ namespace mvcmodeling.Models
                 return db.Messages.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -296,7 +296,7 @@ namespace mvcmodeling.Models
 
                 return db.Messages.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
+                    AsEnumerable().Select(x => x.id).
                     FirstOrDefault();
 
             }
@@ -314,8 +314,8 @@ namespace mvcmodeling.Models
 
                 return db.Messages.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
-                    AsEnumerable().LastOrDefault();
+                    AsEnumerable().Select(x => x.id).
+                    LastOrDefault();
 
             }
             catch

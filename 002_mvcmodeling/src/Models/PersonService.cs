@@ -199,10 +199,10 @@ namespace mvcmodeling.Models
             {
                 if (!IsColumnName(column)) return null;
 
-                string sql = "SELECT " + column + " FROM db.Person WHERE " + column + " LIKE '@key'\" ORDER BY " + column;
+                string sql = "SELECT VALUE it." + column + " FROM WorkEntities.Person AS it WHERE it." + column + " LIKE @key ORDER BY it." + column;
                 var result = db.CreateQuery<string>(sql);
 
-                result.Parameters.Add(new ObjectParameter("key", "value"));
+                result.Parameters.Add(new ObjectParameter("key", value));
 
                 if (count != 0)
                 {
@@ -254,7 +254,7 @@ namespace mvcmodeling.Models
                 return db.Person.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -276,8 +276,8 @@ namespace mvcmodeling.Models
                 return db.Person.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -301,7 +301,7 @@ namespace mvcmodeling.Models
                 return db.Person.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -320,8 +320,8 @@ namespace mvcmodeling.Models
                 return db.Person.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -341,7 +341,7 @@ namespace mvcmodeling.Models
 
                 return db.Person.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
+                    AsEnumerable().Select(x => x.id).
                     FirstOrDefault();
 
             }
@@ -362,8 +362,8 @@ namespace mvcmodeling.Models
 
                 return db.Person.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
-                    AsEnumerable().LastOrDefault();
+                    AsEnumerable().Select(x => x.id).
+                    LastOrDefault();
 
             }
             catch
@@ -385,7 +385,7 @@ namespace mvcmodeling.Models
         {
             // ViewData.Add throws on a duplicate label, so each label may be added only once per
             // dictionary.
-            ViewData.Add(  label,    new SelectList( GetSelectList(table, column), "Value", "Name", selectedIndex ));
+            ViewData.Add(  label,    new SelectList( _repository.GetSelectList(table, column), "Value", "Name", selectedIndex ));
         }
     }
 }

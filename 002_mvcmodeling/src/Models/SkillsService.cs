@@ -26,7 +26,7 @@ namespace mvcmodeling.Models{
 		}
 		
         private void MakeSelectList(IDictionary<string, object> ViewData, string label, string table, string column, int? selectedIndex) {
-            ViewData.Add(label, new SelectList(GetSelectList(table, column), "Value", "Name", selectedIndex));
+            ViewData.Add(label, new SelectList(_repository.GetSelectList(table, column), "Value", "Name", selectedIndex));
         }
 
         public SkillsService(IValidationDictionary validationDictionary) : this(validationDictionary, new SkillsRepository()) {
@@ -154,9 +154,9 @@ namespace mvcmodeling.Models{
 		public IQueryable<string> AutoSuggest(string column, string value, int count) {
 			try {
 				if (!IsColumnName(column)) return null;
-				string query = "SELECT " + column + " FROM db.Skills " 
-				             + "WHERE " + column + " LIKE @key " 
-				             + "ORDER BY " + column;
+				string query = "SELECT VALUE it." + column + " FROM WorkEntities.Skills AS it " 
+				             + "WHERE it." + column + " LIKE @key " 
+				             + "ORDER BY it." + column;
 				
 				// The query is deferred; errors raised when it is enumerated escape this try.
 				ObjectQuery<string> oq = db.CreateQuery<string>(query);
@@ -201,7 +201,7 @@ namespace mvcmodeling.Models{
 				var q1 = db.Skills
 					.Where("it." + column + " > @key", new ObjectParameter("key", current))
 					.OrderBy("it." + column)
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}
@@ -220,7 +220,7 @@ namespace mvcmodeling.Models{
 				var q1 = db.Skills
 					.Where("it." + column + " < @key", new ObjectParameter("key", current))
 					.OrderBy("it." + column + " DESC")
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}
@@ -237,7 +237,7 @@ namespace mvcmodeling.Models{
 				var q1 = db.Skills
 					.Where("it." + column + " > @key", new ObjectParameter("key", current))
 					.OrderBy("it." + column)
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}
@@ -252,7 +252,7 @@ namespace mvcmodeling.Models{
 				var q1 = db.Skills
 					.Where("it." + column + " < @key", new ObjectParameter("key", current))
 					.OrderBy("it." + column + " DESC")
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}
@@ -270,7 +270,7 @@ namespace mvcmodeling.Models{
 				//SELECT * FROM Skillss ORDER BY name LIMIT 1;
 				var q1 = db.Skills
 					.OrderBy("it." + column)
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}
@@ -286,7 +286,7 @@ namespace mvcmodeling.Models{
 
 				var q1 = db.Skills
 					.OrderBy("it." + column + " DESC")
-					.SelectValue<int>("it.id");
+					.AsEnumerable().Select(x => x.id);
 					
 				return q1.FirstOrDefault();
 			}

@@ -87,6 +87,7 @@ namespace mvcmodeling.Models
         /// </summary>
         public string CreateUpload(HttpPostedFileBase fileBase)
         {
+            if (!IsAllowed(fileBase.FileName)) throw new ArgumentException("File type not allowed: " + fileBase.FileName);
             var store = new DiskFileStore(fileBase, "");
             Create(store.UploadData);
             return store.UploadData.thumbnail;
@@ -120,9 +121,12 @@ namespace mvcmodeling.Models
         public string Rotate(string id)
         {
             var upload = FindByUrl(id);
-            if (upload == null || new DiskFileStore(upload, UploadsFolder).Rotate() == null) return "";
+            if (upload == null) return "";
+            bool rotated = new DiskFileStore(upload, UploadsFolder).Rotate() != null;
+            // Saved either way: upload names each file as it now is on disk, so a failed thumbnail
+            // still leaves the turned original under its new name.
             _repository.Edit(upload);
-            return upload.thumbnail;
+            return rotated ? upload.thumbnail : "";
         }
 
         public string SavePhysicalFileFromStream(Stream stream, string extension)
@@ -276,7 +280,7 @@ namespace mvcmodeling.Models
             {
                 if (!IsColumnName(column)) return null;
 
-                string sql = "SELECT " + column + " FROM db.Uploads WHERE " + column + " LIKE @key ORDER BY " + column;
+                string sql = "SELECT VALUE it." + column + " FROM WorkEntities.Uploads AS it WHERE it." + column + " LIKE @key ORDER BY it." + column;
                 var result = db.CreateQuery<string>(sql);
 
                 result.Parameters.Add(new ObjectParameter("key", value));
@@ -325,7 +329,7 @@ namespace mvcmodeling.Models
                 return db.Uploads.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -344,8 +348,8 @@ namespace mvcmodeling.Models
                 return db.Uploads.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -363,7 +367,7 @@ namespace mvcmodeling.Models
                 return db.Uploads.
                    Where("it." + column + " > @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
+                   AsEnumerable().Select(x => x.id).
                    FirstOrDefault();
 
             }
@@ -382,8 +386,8 @@ namespace mvcmodeling.Models
                 return db.Uploads.
                    Where("it." + column + " < @key", new ObjectParameter("key", current)).
                    OrderBy("it." + column).
-                   SelectValue<int>("it.id").
-                   AsEnumerable().LastOrDefault();
+                   AsEnumerable().Select(x => x.id).
+                   LastOrDefault();
 
             }
             catch
@@ -400,7 +404,7 @@ namespace mvcmodeling.Models
 
                 return db.Uploads.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
+                    AsEnumerable().Select(x => x.id).
                     FirstOrDefault();
 
             }
@@ -418,8 +422,8 @@ namespace mvcmodeling.Models
 
                 return db.Uploads.
                     OrderBy("it." + column).
-                    SelectValue<int>("it.id").
-                    AsEnumerable().LastOrDefault();
+                    AsEnumerable().Select(x => x.id).
+                    LastOrDefault();
 
             }
             catch

@@ -78,6 +78,11 @@ namespace mvcmodeling.Tests.Db
             var view = (ViewResult)new PersonController().Permalink("zed quill", null);
             Assert.AreEqual("Details", view.ViewName);
             Assert.AreEqual(2, ((IEnumerable<Person>)view.ViewData.Model).Count());
+            // MVC tells the two methods named Permalink apart, as it does when the host routes to them.
+            var actions = new ReflectedControllerDescriptor(typeof(PersonController));
+            var context = new FakeHttp().To(new PersonController()).ControllerContext;
+            Assert.AreEqual(2, actions.FindAction(context, "Permalink").GetParameters().Length);
+            Assert.AreEqual(1, actions.FindAction(context, "ByPermalink").GetParameters().Length);
         }
 
         [TestMethod]

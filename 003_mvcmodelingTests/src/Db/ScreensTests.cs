@@ -125,7 +125,9 @@ namespace mvcmodeling.Tests.Db
             Assert.AreEqual("Cy", message.Person.Name);
 
             new MessagesController().Edit(new Messages { id = id, Subject = "Re", Message = "Hello", Job = new Job { id = job }, Person = new Person { id = person } });
-            Assert.AreEqual("Re", Model<IPagination<Messages>>(new MessagesController().List(null)).Single(x => x.id == id).Subject);
+            var edited = Model<IPagination<Messages>>(new MessagesController().List(null)).Single(x => x.id == id);
+            Assert.AreEqual("Re", edited.Subject);
+            Assert.AreEqual(message.Created, edited.Created);
 
             new MessagesController().Delete(id);
             Assert.IsFalse(new MessagesService(null).List().Any(x => x.id == id));

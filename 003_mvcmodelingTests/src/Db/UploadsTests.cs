@@ -81,6 +81,8 @@ namespace mvcmodeling.Tests.Db
             var name = (string)((JsonResult)Posting("ajax.png").To(new UploadsController()).AJAXUpload()).Data;
             Assert.AreEqual(name, Find("ajax.png").thumbnail);
             Assert.AreEqual(new Size(40, 20), SizeOf(new UploadsService(null).GetPhysicalFilePath(name)));
+            Assert.AreEqual("", ((JsonResult)Posting("tool.exe").To(new UploadsController()).AJAXUpload()).Data);
+            Assert.IsFalse(new UploadsService(null).List().Any(x => x.originalname == "tool.exe"));
         }
 
         [TestMethod]
@@ -116,8 +118,8 @@ namespace mvcmodeling.Tests.Db
         {
             var http = new FakeHttp();
             http.Values["url"] = Stored().thumbnail;
-            var cropped = new UploadsService(null).GetByThumb(((ContentResult)http.To(new UploadsController()).Crop(0, 0, 100, 200, null)).Content);
-            Assert.AreEqual(new Size(100, 200), SizeOf(cropped.thumbpath));
+            var cropped = new UploadsService(null).GetByThumb(((ContentResult)http.To(new UploadsController()).Crop(100, 50, 100, 100, null)).Content);
+            Assert.AreEqual(new Size(100, 100), SizeOf(cropped.thumbpath));
             Assert.AreEqual(new Size(20, 20), SizeOf(cropped.path));
         }
 
@@ -139,12 +141,13 @@ namespace mvcmodeling.Tests.Db
             var mail = ReceiveMail();
             var http = Posting("shared.png");
             http.User = new GenericPrincipal(new GenericIdentity("editor"), new[] { "Editor" });
-            var view = (ViewResult)http.To(new UploadsController()).AddFile(new Uploads { path = "docs", tags = "sea", shareStatus = "friend@example.com" });
+            var view = (ViewResult)http.To(new UploadsController()).AddFile(new Uploads { path = "docs", tags = "sea", shareStatus = "friend@example.com; mate@example.com;" });
             Assert.AreEqual("Success", view.ViewName);
             var upload = Find("shared.png");
             Assert.AreEqual("sea", upload.tags);
             Assert.IsTrue(mail.Wait(10000));
             StringAssert.Contains(mail.Result, "RCPT TO:<friend@example.com>");
+            StringAssert.Contains(mail.Result, "RCPT TO:<mate@example.com>");
             StringAssert.Contains(mail.Result, "/Uploads/Share?urlSlug=" + upload.thumbnail);
         }
 
@@ -159,6 +162,8 @@ namespace mvcmodeling.Tests.Db
                 var view = (ViewResult)http.To(new UploadsController()).AddFile(new Uploads { path = "docs", tags = "waves", shareStatus = null });
                 Assert.AreEqual("Success", view.ViewName);
                 Assert.AreEqual("waves", ((Uploads)view.ViewData.Model).tags);
+                var full = (FilePathResult)new UploadsController().GetFullImage(((Uploads)view.ViewData.Model).thumbnail);
+                Assert.AreEqual(new UploadsService(null).GetPhysicalFilePath("docs"), full.FileName);
                 Assert.IsFalse(smtp.Pending());
             }
             finally { smtp.Stop(); }
@@ -212,13 +217,16 @@ namespace mvcmodeling.Tests.Db
         public void GuardedActions_RefuseWithoutASignedInEditor()
         {
             var http = new FakeHttp { User = new GenericPrincipal(new GenericIdentity(""), new string[0]) };
-            var context = new AuthorizationContext(http.To(new UploadsController()).ControllerContext,
-                new ReflectedActionDescriptor(typeof(UploadsController).GetMethod("SearchImages"), "SearchImages",
-                    new ReflectedControllerDescriptor(typeof(UploadsController))));
-            var guard = (AuthorizeAttribute)typeof(UploadsController).GetMethod("SearchImages").GetCustomAttributes(typeof(AuthorizeAttribute), true).Single();
+            foreach (var action in new[] { "SearchImages", "Delete", "Rotate", "AJAXUpload" })
+            {
+                var context = new AuthorizationContext(http.To(new UploadsController()).ControllerContext,
+                    new ReflectedActionDescriptor(typeof(UploadsController).GetMethod(action), action,
+                        new ReflectedControllerDescriptor(typeof(UploadsController))));
+                var guard = (AuthorizeAttribute)typeof(UploadsController).GetMethod(action).GetCustomAttributes(typeof(AuthorizeAttribute), true).Single();
 
-            guard.OnAuthorization(context);
-            Assert.IsInstanceOfType(context.Result, typeof(HttpUnauthorizedResult));
+                guard.OnAuthorization(context);
+                Assert.IsInstanceOfType(context.Result, typeof(HttpUnauthorizedResult), action);
+            }
         }
 
         [TestMethod]

@@ -30,8 +30,8 @@ namespace MyTests {
             // through the static _target.
             FakeRecord = BuildFakePerson();
 
-            // Both counters are taken from the same state here, so List_PersonService_Pass only
-            // checks that two consecutive List calls agree.
+            // Both counters are taken from the same state here; List_PersonService_Pass compares
+            // them with the repository's own count.
             currentTotalRecords = _target.List().Count();
             TotalRecords = _target.List().Count();
 
@@ -48,7 +48,7 @@ namespace MyTests {
         [TestMethod]
         public void List_PersonService_Pass() {
 
-            Assert.AreEqual(currentTotalRecords, TotalRecords, "Record count was not incremented as expected");
+            Assert.AreEqual(_Repository.List().Count(), TotalRecords, "Record count was not incremented as expected");
         }
 
         [TestMethod]
@@ -149,6 +149,8 @@ namespace MyTests {
 
             Assert.IsTrue(FindRecord.Count == 1, "List result did not return the expected value");
             Assert.AreNotEqual(OldName, FindRecord[0].Name, "Name was change correctly");
+            ToEdit.Name = OldName;
+            _target.Edit(ToEdit);
         }
 
 
