@@ -169,7 +169,6 @@ namespace mvcmodeling.Controllers
         {
             // Upload and save the file
             HttpPostedFileBase photo = Request.Files[0];
-            if (!_service.IsAllowed(photo.FileName)) throw new Exception("File type not allowed");
             string shortName = null;
             FileInfo fi = new FileInfo(photo.FileName);
             shortName = fi.Extension;

@@ -131,6 +131,7 @@ namespace mvcmodeling.Models
 
         public string SavePhysicalFileFromStream(Stream stream, string extension)
         {
+            if (!IsAllowed(extension)) throw new ArgumentException("File type not allowed: " + extension);
             string name = Guid.NewGuid() + extension;
             using (var file = File.Create(GetPhysicalFilePath(name)))
             {
