@@ -54,12 +54,12 @@ namespace mvcmodeling.CodeTemplates {
 
         //send a mail message with just a user name
         public string SendMessage(string sendTo, string sendSubject, string sendMessage) {
-            return SendMessageWithAttachment(sendTo, SMTPUser, sendSubject, sendMessage, (ArrayList)null);
+            return SendMessageWithAttachment(sendTo, SMTPUser, sendSubject, sendMessage, null);
         }
 
         //SendMessage with a from address
         public string SendMessage(string sendTo, string sendFrom, string sendSubject, string sendMessage) {
-            return SendMessageWithAttachment(sendTo, sendFrom, sendSubject, sendMessage, (ArrayList)null);
+            return SendMessageWithAttachment(sendTo, sendFrom, sendSubject, sendMessage, null);
         }
 
         //SendMessage With Attchment without from addres

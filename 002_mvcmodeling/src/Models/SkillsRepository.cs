@@ -17,7 +17,7 @@ namespace mvcmodeling.Models
         
         public object GetContext()
         {
-             return (object)db;
+             return db;
         }
 
         // Insert/Delete/Update methods
@@ -87,12 +87,12 @@ namespace mvcmodeling.Models
         public Skills Get(int id)
         {
             
-            return  (Skills) db.Skills.Where(c => c.id == id).FirstOrDefault();
+            return db.Skills.Where(c => c.id == id).FirstOrDefault();
         }
         public Skills Get(int id, string includeTable)
         {
             
-            return (Skills)db.Skills.Include(includeTable).Where(c => c.id == id).FirstOrDefault();
+            return db.Skills.Include(includeTable).Where(c => c.id == id).FirstOrDefault();
         }
         /// <summary>
         /// Each name adds one eager-loaded navigation. An empty array loads the Skills row alone.
@@ -105,7 +105,7 @@ namespace mvcmodeling.Models
                 list = list.Include(includeTable);
             }
             
-            return (Skills)list.Where(c => c.id == id).FirstOrDefault();
+            return list.Where(c => c.id == id).FirstOrDefault();
         }
 
 
