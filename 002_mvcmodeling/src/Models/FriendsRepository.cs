@@ -63,10 +63,10 @@ namespace mvcmodeling.Models
             // Entity SQL text. Column "Name" and table "Person" give "... tb.[Name] AS [Name] FROM
             // WorkEntities.[Person] As tb ORDER BY tb.[Name]".
             var tsql = string.Format("SELECT tb.id AS [Value], tb.[{0}] AS [Name] FROM WorkEntities.[{1}] As tb ORDER BY tb.[{0}]",column,table);
-            ObjectQuery<Object> SubsCodes = db.CreateQuery<Object>(tsql);
+            ObjectQuery<Object> query = db.CreateQuery<Object>(tsql);
 
             // NoTracking keeps the returned rows out of the context's change tracking.
-            return SubsCodes.Execute(MergeOption.NoTracking).Distinct().ToList();
+            return query.Execute(MergeOption.NoTracking).Distinct().ToList();
         }
 
         public Friends Get(int id)

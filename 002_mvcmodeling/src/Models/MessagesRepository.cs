@@ -52,9 +52,9 @@ namespace mvcmodeling.Models
             if (table == null || column == null || !IdentifierPattern.IsMatch(table) || !IdentifierPattern.IsMatch(column))
                 throw new ArgumentException("Invalid table or column name.");
             var tsql = string.Format("SELECT tb.id AS [Value], tb.[{0}] AS [Name] FROM WorkEntities.[{1}] As tb ORDER BY tb.[{0}]",column,table);
-            ObjectQuery<Object> SubsCodes = db.CreateQuery<Object>(tsql);
+            ObjectQuery<Object> query = db.CreateQuery<Object>(tsql);
 
-            return SubsCodes.Execute(MergeOption.NoTracking).Distinct().ToList();
+            return query.Execute(MergeOption.NoTracking).Distinct().ToList();
         }
 
         public Messages Get(int id)
