@@ -24,16 +24,16 @@ namespace mvcmodeling.CodeTemplates
 			get { return new FileInfo(UploadData.originalname).Extension; }
 		}
 
-		public DiskFileStore(Uploads Up, string path)
+		public DiskFileStore(Uploads upload, string path)
 		{
-			UploadData = Up;
+			UploadData = upload;
 			_uploadsFolder = path;
 		}
 
-		public DiskFileStore(HttpPostedFileBase fileBase, string Get_URLPath)
+		public DiskFileStore(HttpPostedFileBase fileBase, string urlFolder)
 		{
 			UploadData = new Uploads();
-			_URLFolder = Get_URLPath;
+			_URLFolder = urlFolder;
 			Guid newName = Guid.NewGuid();
 
 			UploadData.originalname = fileBase.FileName;
@@ -145,11 +145,11 @@ namespace mvcmodeling.CodeTemplates
 				UploadData.name = UploadData.name.Replace(Extension, "R" + Extension);
 
 				//Rota Thumb
-				string thumbPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "R_Thumb" + Extension);
+				string thumbPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "R" + ThumbEnding + Extension);
 				rotateImage(UploadData.thumbpath, thumbPathNew);
 				//Guarda info uploads
 				UploadData.thumbpath = thumbPathNew;
-				UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "R_Thumb" + Extension);
+				UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "R" + ThumbEnding + Extension);
 
 				return UploadData;
 			}
@@ -201,10 +201,10 @@ namespace mvcmodeling.CodeTemplates
 			UploadData.name = UploadData.name.Replace(Extension, "C" + Extension);
 
 			//Procesa Thumb
-			photoPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "C_Thumb" + Extension);
+			photoPathNew = UploadData.thumbpath.Replace(ThumbEnding + Extension, "C" + ThumbEnding + Extension);
 			cropImage(UploadData.thumbpath, photoPathNew, cropArea);
 			UploadData.thumbpath = photoPathNew;
-			UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "C_Thumb" + Extension);
+			UploadData.thumbnail = UploadData.thumbnail.Replace(ThumbEnding + Extension, "C" + ThumbEnding + Extension);
 
 			return UploadData;
 		}
@@ -217,10 +217,6 @@ namespace mvcmodeling.CodeTemplates
 				using (var st = new MemoryStream())
 				{
 					croppedBitmap.Save(st, ImageFormat.Png);
-					st.Position = 0;
-					var buffer = new byte[st.Length - 1];
-
-					st.Read(buffer, 0, buffer.Length);
 					st.Position = 0;
 
 

@@ -74,8 +74,7 @@ namespace mvcmodeling.CodeTemplates {
             sendTo = sendTo.Trim().Replace(" ", ";");
             sendTo = sendTo.Replace("\n", ";");
 
-            Boolean addressValid = ValidateEmailAddress(sendTo);
-            if (addressValid == false)
+            if (!ValidateEmailAddress(sendTo))
             {
                 return "Invalid recipient email address: " + sendTo;
             }

@@ -169,10 +169,8 @@ namespace mvcmodeling.Controllers
         {
             // Upload and save the file
             HttpPostedFileBase photo = Request.Files[0];
-            string shortName = null;
-            FileInfo fi = new FileInfo(photo.FileName);
-            shortName = fi.Extension;
-            string renamedShortFile = _service.SavePhysicalFileFromStream(photo.InputStream, shortName);
+            string extension = new FileInfo(photo.FileName).Extension;
+            string renamedShortFile = _service.SavePhysicalFileFromStream(photo.InputStream, extension);
             Uploads theFile = new Uploads
             {
                 created = DateTime.Now,
@@ -180,7 +178,7 @@ namespace mvcmodeling.Controllers
                 mime = photo.ContentType,
                 size = photo.ContentLength,
                 originalname = photo.FileName, // original filename (with path)
-                name = shortName,
+                name = extension,
                 shareStatus = "WAITING"
             };
 
