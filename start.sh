@@ -7,10 +7,10 @@ set -euo pipefail
 cd "$(dirname "$0")"
 PORT="${PORT:-8080}"
 FASTCGI_PORT="${FASTCGI_PORT:-9000}"
-ROOT="$PWD/002_mvcmodeling/src"
+ROOT="$PWD/mvcmodeling/src"
 RUN="$PWD/.run"
 
-dotnet build 002_mvcmodeling/mvcmodeling.csproj -nologo -v q
+dotnet build mvcmodeling/mvcmodeling.csproj -nologo -v q
 mkdir -p "$RUN" "$ROOT/App_Data/Uploads"
 [ -f "$ROOT/App_Data/Work.db" ] || sqlite3 "$ROOT/App_Data/Work.db" < "$ROOT/App_Data/WorkModel.sql"
 

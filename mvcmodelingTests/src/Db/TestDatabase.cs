@@ -44,14 +44,14 @@ namespace mvcmodeling.Tests.Db
             Directory.Delete(Folder, true);
         }
 
-        /// <summary>The web root, 002_mvcmodeling/src, found from the test assembly's folder.</summary>
+        /// <summary>The web root, mvcmodeling/src, found from the test assembly's folder.</summary>
         public static string WebRoot
         {
             get
             {
                 var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (!Directory.Exists(Path.Combine(dir.FullName, "002_mvcmodeling"))) dir = dir.Parent;
-                return Path.Combine(dir.FullName, "002_mvcmodeling", "src");
+                while (!Directory.Exists(Path.Combine(dir.FullName, "mvcmodeling"))) dir = dir.Parent;
+                return Path.Combine(dir.FullName, "mvcmodeling", "src");
             }
         }
     }
