@@ -17,7 +17,7 @@ namespace mvcmodeling.CodeTemplates
 
 		public Uploads UploadData;
 		private readonly string _URLFolder;
-		private readonly string _uploadsFolder = HostingEnvironment.MapPath("~/App_Data/Uploads");
+		private readonly string _uploadsFolder = HostingEnvironment.MapPath("~" + Resources.settings.Uploads);
 
 		public string Extension
 		{
